@@ -93,7 +93,7 @@ namespace Wave.SecurityCenter
                 {
 
                     tab = new HtmlTabPage(p);
-
+                    ((HtmlTabPage)tab).Browser.DocumentComplete += new AxSHDocVw.DWebBrowserEvents2_DocumentCompleteEventHandler(DocumentCompleteHandler);
                 }
                 else //Control and Other
                 {
