@@ -21,8 +21,6 @@ namespace AxSHDocVw
 
     public class AxWebBrowser : TextBox
     {
-        private string url;
-
         public event DWebBrowserEvents2_DocumentCompleteEventHandler DocumentComplete;
 
         public AxWebBrowser()
@@ -33,34 +31,23 @@ namespace AxSHDocVw
         }
 
         /// <summary>
-        /// Loads the page once the control has a window, from the message loop, so that a handler
-        /// added after this call still hears DocumentComplete.
+        /// Shows the page now and raises DocumentComplete from the message loop, so that a handler
+        /// added after this call still hears it.
         /// </summary>
         public void Navigate(string url)
         {
-            this.url = url;
-            if(IsHandleCreated)
-            {
-                BeginInvoke(new MethodInvoker(LoadPage));
-            }
-        }
-
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            base.OnHandleCreated(e);
-            if(url != null)
-            {
-                BeginInvoke(new MethodInvoker(LoadPage));
-            }
-        }
-
-        private void LoadPage()
-        {
             this.Text = Regex.Replace(File.ReadAllText(url), "<[^>]*>", " ").Trim();
-            if(DocumentComplete != null)
+            Timer loaded = new Timer();
+            loaded.Interval = 1;
+            loaded.Tick += delegate
             {
-                DocumentComplete(this, new DWebBrowserEvents2_DocumentCompleteEvent(url));
-            }
+                loaded.Dispose();
+                if(DocumentComplete != null)
+                {
+                    DocumentComplete(this, new DWebBrowserEvents2_DocumentCompleteEvent(url));
+                }
+            };
+            loaded.Start();
         }
     }
 }
