@@ -11,12 +11,6 @@ namespace AxSHDocVw
 
     public class DWebBrowserEvents2_DocumentCompleteEvent
     {
-        public object uRL;
-
-        public DWebBrowserEvents2_DocumentCompleteEvent(object uRL)
-        {
-            this.uRL = uRL;
-        }
     }
 
     public class AxWebBrowser : TextBox
@@ -44,7 +38,7 @@ namespace AxSHDocVw
                 loaded.Dispose();
                 if(DocumentComplete != null)
                 {
-                    DocumentComplete(this, new DWebBrowserEvents2_DocumentCompleteEvent(url));
+                    DocumentComplete(this, new DWebBrowserEvents2_DocumentCompleteEvent());
                 }
             };
             loaded.Start();
