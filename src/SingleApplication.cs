@@ -12,6 +12,7 @@ namespace Wave.UserInterface
     {
         static readonly string lockPath = Path.Combine(Path.GetTempPath(), "EmbassySecurityCenter.lock");
         static readonly string requestPath = Path.Combine(Path.GetTempPath(), "EmbassySecurityCenter.request");
+        // Held so that the locked stream stays open, and the claim with it, until the process ends.
         static FileStream lockFile;
 
         /// <summary>
