@@ -63,7 +63,7 @@ namespace Wave.SecurityCenter
                 catch(Exception e)
                 {
                     string msg = e.Message;
-                    string stack = e.InnerException.StackTrace;
+                    string stack = (e.InnerException != null ? e.InnerException : e).StackTrace;
                     MessageBox.Show(msg+"\n"+stack,"EMBASSY Security Center");
                 }
             }
@@ -264,6 +264,7 @@ namespace Wave.SecurityCenter
                     // starting with "6", ends in the same message and exit.
                     RegistryKey RK= Registry.LocalMachine.OpenSubKey(IERegPath);
                     IEVersion = (string)RK.GetValue("Version");
+                    RK.Close();
                     if(!IEVersion.StartsWith("6"))
                     {
                         throw new Exception();
@@ -381,7 +382,7 @@ namespace Wave.SecurityCenter
         private void FindPlugins()
         {
             // ETS uses the exe dir as a search point for plugins.  We will use
-            // the plugins folder under the install directory and under application data
+            // the plugins folder under the working directory and under application data
             string currentDirectory = Environment.CurrentDirectory;
             currentDirectory += "\\plugins";
             DirectoryInfo di = new DirectoryInfo(currentDirectory);
