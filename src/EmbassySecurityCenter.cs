@@ -281,7 +281,7 @@ namespace Wave.SecurityCenter
                     return;
                 }
 
-                // now that we know IE 6 exists, we will rely on shdccvw.dll to contain
+                // now that we know IE 6 exists, we will rely on shdocvw.dll to contain
                 // all the necessary inforation on how to show the splash screen, and
                 // to display html contents.  hopefully they won't randomly change things
                 // around.
