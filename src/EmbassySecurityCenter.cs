@@ -369,10 +369,9 @@ namespace Wave.SecurityCenter
             // Hashtable values come back in no defined order, so the sort below sets the tab
             // order. Plugins with equal Order have no fixed position, because ArrayList.Sort is
             // not stable.
-            ICollection _versionCollection = version.Values;
-            foreach(Plugin _plugin in _versionCollection)
+            foreach(Plugin latest in version.Values)
             {
-                plugins.Add(_plugin);
+                plugins.Add(latest);
             }
         
             PluginSorter sorter = new PluginSorter();
