@@ -562,8 +562,8 @@ namespace Wave.SecurityCenter
 
             // that system xml file, which is only generated at install, holds default values
             // open it.  created app_manager
-            Assembly c = Assembly.GetExecutingAssembly();
-            string fullPath =Directory.GetParent(c.Location).FullName;
+            Assembly exeAssembly = Assembly.GetExecutingAssembly();
+            string fullPath =Directory.GetParent(exeAssembly.Location).FullName;
 
             app_manager = new XmlSettingsManager(fullPath+"\\EmbassySecurityCenter.exe.config",fullPath,false);
         }
