@@ -343,7 +343,7 @@ namespace Wave.SecurityCenter
         /// <summary>
         /// Keeps only the highest Version for each Identifier, e.g. two entries for one identifier
         /// with versions 1 and 2 leave just version 2. On equal versions the first one seen stays,
-        /// and the install folder is scanned before the per-user folder.
+        /// and the working folder is scanned before the per-user folder.
         /// </summary>
         private void FilterPlugins()
         {
